@@ -6,14 +6,14 @@ namespace Obritix.Utility
     public interface IFileServerAccess
     {
         /// <summary>
-        /// 文件服务器路径，如\\192.168.0.101
+        /// 文件服务器路径，如\\host
         /// </summary>
         string FileServerPath { get; }
 
         /// <summary>
         /// 连接文件服务器
         /// </summary>
-        /// <param name="path">文件服务器路径192.168.0.101</param>
+        /// <param name="path">文件服务器地址，如host</param>
         /// <param name="userName">有权限用户名</param>
         /// <param name="passWord">密码</param>
         /// <returns></returns>
