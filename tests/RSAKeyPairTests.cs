@@ -11,7 +11,7 @@ namespace Obritix.Utility.Tests
     public class RSAKeyPairTests
     {
         [Fact]
-        public void GenAndSave_KeysReadBackFromFiles_EncryptAndDecrypt()
+        public void GenAndSave_KeysReadBackFromFiles_EncryptAndDecrypt_AtTheSizeSet()
         {
             string privatePath = Path.GetTempFileName(), publicPath = Path.GetTempFileName();
             RSAKeyPair pair = new RSAKeyPair();
@@ -32,21 +32,13 @@ namespace Obritix.Utility.Tests
             RSACryptoServiceProvider decryptor = new RSACryptoServiceProvider();
             decryptor.FromXmlString(privateKey);
             Assert.Equal("你好 hello", Encoding.UTF8.GetString(decryptor.Decrypt(cipher, false)));
-            File.Delete(privatePath);
-            File.Delete(publicPath);
-        }
 
-        [Fact]
-        public void GenAndSave_WritesTheKeySizeThatIsSet()
-        {
-            string privatePath = Path.GetTempFileName(), publicPath = Path.GetTempFileName();
-            RSAKeyPair pair = new RSAKeyPair { DwKeySize = 512 };
+            // A size that is set is the one generated and written.
+            pair.DwKeySize = 512;
             pair.GenAndSave(privatePath, publicPath);
-
             Assert.StartsWith("<BitStrength>512</BitStrength>", File.ReadAllText(privatePath));
-            RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
-            rsa.FromXmlString(pair.ReadPrivateKey(privatePath));
-            Assert.Equal(512, rsa.KeySize);
+            decryptor.FromXmlString(pair.ReadPrivateKey(privatePath));
+            Assert.Equal(512, decryptor.KeySize);
             File.Delete(privatePath);
             File.Delete(publicPath);
         }
