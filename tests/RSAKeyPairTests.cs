@@ -17,8 +17,8 @@ namespace Obritix.Utility.Tests
             RSAKeyPair pair = new RSAKeyPair();
             pair.GenAndSave(privatePath, publicPath);
 
-            Assert.StartsWith("<BitStrength>1024</BitStrength><RSAKeyValue>", File.ReadAllText(publicPath));
-            Assert.StartsWith("<BitStrength>1024</BitStrength><RSAKeyValue>", File.ReadAllText(privatePath));
+            Assert.StartsWith("<BitStrength>2048</BitStrength><RSAKeyValue>", File.ReadAllText(publicPath));
+            Assert.StartsWith("<BitStrength>2048</BitStrength><RSAKeyValue>", File.ReadAllText(privatePath));
             string publicKey = pair.ReadPublicKey(publicPath);
             string privateKey = pair.ReadPrivateKey(privatePath);
             Assert.Equal(publicKey, pair.PublicKey);
@@ -32,6 +32,8 @@ namespace Obritix.Utility.Tests
             RSACryptoServiceProvider decryptor = new RSACryptoServiceProvider();
             decryptor.FromXmlString(privateKey);
             Assert.Equal("你好 hello", Encoding.UTF8.GetString(decryptor.Decrypt(cipher, false)));
+            Assert.Equal(2048, decryptor.KeySize);
+            Assert.Equal(2048, new RSAKeyPair(privateKey, publicKey).DwKeySize);
 
             // A size that is set is the one generated and written.
             pair.DwKeySize = 512;

@@ -24,7 +24,7 @@ namespace Obritix.Utility.Encrypt
 
         private const string SIZE_TAG = "</BitStrength>";//key size element, to know fore sure the key size
 
-        int dwKeySize = 1024;
+        int dwKeySize = 2048;
 
         public int DwKeySize
         {
@@ -36,7 +36,7 @@ namespace Obritix.Utility.Encrypt
 
         public RSAKeyPair() { }
         public RSAKeyPair(string privateKey, string publicKey)
-            : this(privateKey, publicKey, 1024)
+            : this(privateKey, publicKey, 2048)
         {
         }
         public RSAKeyPair(string privateKey, string publicKey, int dwKeySize)
@@ -54,6 +54,7 @@ namespace Obritix.Utility.Encrypt
             // without parsing the key.
             string publicAndPrivateKey = "<BitStrength>" + dwKeySize.ToString() + SIZE_TAG + rsa.ToXmlString(true);
             string publicOnlyKey = "<BitStrength>" + dwKeySize.ToString() + SIZE_TAG + rsa.ToXmlString(false);
+            rsa.Dispose();
 
             // Public file is written first; if the private write fails, only the public half
             // exists.
